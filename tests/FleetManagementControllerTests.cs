@@ -9,7 +9,7 @@ public class FleetManagementControllerTests
     private static T Post<T>(string job, params string[] ids)
     {
         // Web API finds controllers in loaded assemblies.
-        var move = FleetManagementController.Move;
+        _ = FleetManagementController.Move;
         var config = new HttpConfiguration();
         config.MapHttpAttributeRoutes();
         return new HttpClient(new HttpServer(config)).PostAsJsonAsync("http://localhost/api/fleetmanagement/" + job, ids).Result.Content.ReadAsAsync<T>().Result;
