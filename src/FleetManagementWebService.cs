@@ -31,7 +31,7 @@ namespace FleetManagementWebService
         public Point[] GetCarCoordinates([FromBody]Guid[] ids)
         {
             
-            Move += 0.001;
+            lock (typeof(FleetManagementController)) Move += 0.001;
 
             // Move has already been increased at this point, so empty or null requests still
             // advance the drift for later calls.

@@ -24,7 +24,8 @@ public class FleetManagementControllerTests
         Assert.Equal(50.136 + move, cars[1].Lat, 9);
         Assert.Equal(8.599 + move, cars[1].Lng, 9);
         Assert.Null(Post<Point[]>("carsgeo"));
-        Assert.Equal(move + 0.001, FleetManagementController.Move, 9);
+        System.Threading.Tasks.Parallel.For(0, 10000000, i => new FleetManagementController().GetCarCoordinates(null));
+        Assert.Equal(move + 10000.001, FleetManagementController.Move, 3);
     }
 
     [Fact]
